@@ -1,0 +1,43 @@
+using System.Linq;
+using UnityEngine;
+using UniRx;
+using Tools;
+
+/// <summary>
+/// Every instance subscribes to the global click stream, and the subscription is never disposed, so
+/// it outlives this object.
+/// </summary>
+public class FoodTrigger : MonoBehaviour
+{
+    [SerializeField] private GameObject _cutVersion;
+    private void Awake()
+    {
+        RaycastHit hres = default(RaycastHit);
+        // hres is captured and written by the Where raycast, then read by the next Select; the
+        // steps must stay in this order.
+        TouchControls.ObservableClick.Select(x => new Vector3(x.x, x.y))
+                                     .Where(x => x.RaycastFromScreen(RunWomanRun.fixedCam, out hres, 100))
+                                     .Select(_ => hres.collider.GetComponent<FoodTrigger>())
+                                     .Subscribe(x =>
+                                     {
+                                         if (x != null && x == this)
+                                         {
+                                             // Two copies are spawned, the second turned 180
+                                             // degrees, so the halves face apart.
+                                             RunWomanRun._cutShit.Add(Instantiate(_cutVersion, transform.position, Quaternion.identity));
+                                             RunWomanRun._cutShit.Add(Instantiate(_cutVersion, transform.position, Quaternion.Euler(new Vector3(0,  180, 0))));
+                                             AudioManager.Instance.Play("Knife");
+                                             Destroy(gameObject);
+                                         }
+                                     });
+    }
+
+    private void OnDestroy()
+    {
+        // Counts the goal on any destroy, including scene unload, not only on a cut.
+        if(Player.CurrentTask is TaskSystem.NumerousGoalsTask s)
+        {
+            s++;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace FyberPlugin {
+public enum UserConnection {
+	wifi,
+	three_g
+}
+}

@@ -1,0 +1,9 @@
+namespace FyberPlugin {
+public enum UserMaritalStatus {
+	single,
+	relationship,
+	married,
+	divorced,
+	engaged
+}
+}

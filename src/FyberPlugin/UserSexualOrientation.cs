@@ -1,0 +1,8 @@
+namespace FyberPlugin {
+public enum UserSexualOrientation {
+	straight,
+	bisexual,
+	gay,
+	unknown
+}
+}

@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UniRx;
+using UniRx.Triggers;
+
+namespace TaskSystem
+{
+	public abstract class AbstractTask : ITask
+	{
+		protected ITaskUI ui;
+		/// <summary>
+		/// Stays null until SetupConditions runs, so Status returns null before then.
+		/// </summary>
+		protected ReactiveProperty<TaskResolution> _status;
+		//---------------------------------------------------------------------
+		protected AbstractTask() {}
+		public UniRx.IObservable<TaskResolution> Status
+		{
+			get
+			{
+				return _status;
+			}
+		}
+		//---------------------------------------------------------------------
+		public virtual void OnCompletion()
+		{
+			// Level number is build index minus 2; build index 5 logs "Win Level 3".
+			EventTracker.Instance.pSetEventStr ("Win Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
+			SaveGame.SaveProfileManager.Money.Value += 100;
+			ui.ShowResult(true);
+		}
+		public virtual void OnFailure()
+		{
+			EventTracker.Instance.pSetEventStr ("Lose Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
+			ui.ShowResult(false);
+		}
+
+		public virtual void SetupConditions() {
+			_status = new ReactiveProperty<TaskResolution>(TaskResolution.InProgress);
+		}
+	}
+}
