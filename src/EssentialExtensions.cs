@@ -41,4 +41,13 @@ public static class EssentialExtensions
     {
         return original.InstantiateMe(parent, false);
     }
+
+    /// <summary>
+    /// Runs action on obj and returns obj, so a call chain can go on.
+    /// </summary>
+    public static T Apply<T>(this T obj, System.Action<T> action)
+    {
+        action(obj);
+        return obj;
+    }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using TaskSystem;
 using Tools;
-using UI;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
@@ -161,13 +160,13 @@ public class LevelController : MonoBehaviour
         {
             // Time scale 0 stops physics and scaled time until resume sets it back to 1.
             Time.timeScale = 0;
-            AdsManager.Instance.Show("pause");
-            AnalyticsManager.Instance.pSetEventStr("Pause");
+            Fyber.InterstitialAd.Instance.Show("pause");
+            App42Analytics.App42Display.Instance.pSetEventStr("Pause");
         }
         else
         {
             Time.timeScale = 1;
-            AnalyticsManager.Instance.pSetEventStr("Tap Resume PW");
+            App42Analytics.App42Display.Instance.pSetEventStr("Tap Resume PW");
         }
     }
 
@@ -190,7 +189,7 @@ public class LevelController : MonoBehaviour
         // Stops the run. PlayOneShot still sounds because audio ignores timeScale.
         Time.timeScale = 0;
         player.GetComponent<AudioSource>().PlayOneShot(loseSound);
-        AdsManager.Instance.Show("lose");
+        Fyber.InterstitialAd.Instance.Show("lose");
         LoseWindow.SetActive(true);
     }
 

@@ -5,19 +5,19 @@ public class PopUpPause : PopUp
 {
 	public override void GoToMenu()
 	{
-		EventTracker.Instance.pSetEventStr ("Tap Menu PW");
+		App42Analytics.App42Display.Instance.pSetEventStr ("Tap Menu PW");
 		base.GoToMenu ();
 	}
 
 	public override void GoToShop()
 	{
-		EventTracker.Instance.pSetEventStr ("Tap Shop PW");
+		App42Analytics.App42Display.Instance.pSetEventStr ("Tap Shop PW");
 		base.GoToShop ();
 	}
 
 	public override void Replay()
 	{
-		EventTracker.Instance.pSetEventStr ("Tap Replay PW");
+		App42Analytics.App42Display.Instance.pSetEventStr ("Tap Replay PW");
 		base.Replay ();
 	}
 }

@@ -8,7 +8,7 @@ public class SingleShotTrigger : TaskTrigger
     /// <summary>
     /// Hides the object after the base interaction so it cannot fire again.
     /// </summary>
-    public virtual void Interaction()
+    public override void Interaction()
     {
         // single shot...
         base.Interaction();

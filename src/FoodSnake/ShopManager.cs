@@ -79,12 +79,12 @@ namespace FoodSnake
             GetComponentInChildren<Toggle>(true).isOn = true;
             Observable.NextFrame().Subscribe(_ =>
             {
-                AnalyticsManager.Instance.pSetEventStr("Shop");
+                App42Analytics.App42Display.Instance.pSetEventStr("Shop");
             });
         }
         private void OnDisable()
         {
-            AnalyticsManager.Instance.pSetEventStr("Close Shop");
+            App42Analytics.App42Display.Instance.pSetEventStr("Close Shop");
 
             var toggles = GetComponentsInChildren<Toggle>(true);
             foreach (var item in toggles)
@@ -108,14 +108,14 @@ namespace FoodSnake
         }
         public void RewardNoMoney()
         {
-            AnalyticsManager.Instance.pSetEventStr("Reward No Money Earned");
+            App42Analytics.App42Display.Instance.pSetEventStr("Reward No Money Earned");
             // The remote value is truncated to int: 25.9 adds 25.
             SaveProfileManager.Money.Value += (int)RemoteConfig.GetDelay("reward2");
         }
 
         public void RewardShop()
         {
-            AnalyticsManager.Instance.pSetEventStr("Reward Shop Earned");
+            App42Analytics.App42Display.Instance.pSetEventStr("Reward Shop Earned");
             SaveProfileManager.Money.Value += (int)RemoteConfig.GetDelay("reward1");
         }
     }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Debug = UnityEngine.Debug;
 
 namespace FoodSnake {
-	using UI;
 	
     public sealed class Skins : ShopPanel {
         private int[] _prices;

@@ -184,8 +184,8 @@ namespace SaveGame {
 
         public static SelectedPants pants = new SelectedPants();
         public static SelectedSkin skin = new SelectedSkin();
-        public static SelectedHat hat = new SelectedHat(),
-                                  sash = new SelectedHat();
+        public static SelectedHat hat = new SelectedHat();
+        public static SelectedSash sash = new SelectedSash();
         public static SelectedBoots boots = new SelectedBoots();
         
         public abstract class Data : SavableInt {

@@ -26,13 +26,13 @@ namespace TaskSystem
 		public virtual void OnCompletion()
 		{
 			// Level number is build index minus 2; build index 5 logs "Win Level 3".
-			EventTracker.Instance.pSetEventStr ("Win Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
+			App42Analytics.App42Display.Instance.pSetEventStr ("Win Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
 			SaveGame.SaveProfileManager.Money.Value += 100;
 			ui.ShowResult(true);
 		}
 		public virtual void OnFailure()
 		{
-			EventTracker.Instance.pSetEventStr ("Lose Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
+			App42Analytics.App42Display.Instance.pSetEventStr ("Lose Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
 			ui.ShowResult(false);
 		}
 

@@ -1,0 +1,4 @@
+public interface IGameInteraction
+{
+    void Interaction();
+}
