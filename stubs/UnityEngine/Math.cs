@@ -92,10 +92,11 @@ namespace UnityEngine
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
             a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
             a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+        /// <summary>Rotates v; q need not be of unit length.</summary>
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             var u = new Vector3(q.x, q.y, q.z);
-            var t = Vector3.Cross(u, v) * 2;
+            var t = Vector3.Cross(u, v) * (2 / (u.sqrMagnitude + q.w * q.w));
             return v + t * q.w + Vector3.Cross(u, t);
         }
         /// <summary>Pitch (about x, down positive) and heading (about y) in degrees.</summary>
