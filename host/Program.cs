@@ -28,19 +28,19 @@ public static class Program
                 case "tap": Input.Tap(num(1), num(2)); Engine.Run(2); break;
                 case "drag": Input.Drag(num(1), num(2)); Engine.Run(12); break;
                 case "axis": Input.SetAxis(w[1], num(2)); break;
-                case "press": Press(w[1]); Engine.Run(1); break;
+                case "press": Press(w[1], w.Length > 2 ? (int)num(2) : 1); Engine.Run(1); break;
                 case "show": Show(); break;
                 case "quit": return;
-                default: Console.WriteLine("Commands: wait S, tap X Y, drag DX DY, axis NAME V, press NAME, show, quit"); break;
+                default: Console.WriteLine("Commands: wait S, tap X Y, drag DX DY, axis NAME V, press NAME [N], show, quit"); break;
             }
         }
     }
 
-    /// <summary>Clicks the active Button or Toggle of that object name.</summary>
-    static void Press(string name)
+    /// <summary>Clicks the n-th active Button or Toggle of that object name.</summary>
+    static void Press(string name, int n)
     {
-        var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
-        var toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.name == name);
+        var button = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.name == name).Skip(n - 1).FirstOrDefault();
+        var toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().Where(t => t.name == name).Skip(n - 1).FirstOrDefault();
         if (button) button.onClick.Invoke();
         else if (toggle) toggle.isOn = !toggle.isOn;
         else Console.WriteLine("No active button " + name);
@@ -54,6 +54,10 @@ public static class Program
             Console.WriteLine("  " + t.name + ": " + t.text);
         foreach (var a in UnityEngine.Object.FindObjectsOfType<Animator>().Where(a => a.parameters.Count > 0))
             Console.WriteLine("  " + a.transform.root.name + "/" + a.name + " animator: " + string.Join(", ", a.parameters.Select(p => p.Key + "=" + p.Value)));
+        foreach (var r in UnityEngine.Object.FindObjectsOfType<SkinnedMeshRenderer>())
+            Console.WriteLine("  " + r.transform.root.name + " wears " + r.materials[0]);
+        foreach (var c in UnityEngine.Object.FindObjectsOfType<Camera>())
+            Console.WriteLine("  " + c.name + " at " + c.transform.position);
         if (Player.Instance)
             Console.WriteLine("  Player at " + Player.Instance.transform.position + ", facing " + Player.Instance.transform.rotation.eulerAngles.y.ToString("0", CultureInfo.InvariantCulture)
                 + ", camera pitch " + Player.IdleCamera.transform.rotation.eulerAngles.x.ToString("0", CultureInfo.InvariantCulture) + ", speed " + Player.Instance.Velocity);

@@ -60,7 +60,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj) { if (obj) Engine.pendingDestroy.Add(obj); }
-        public static void Destroy(Object obj, float delay) => Destroy(obj);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -180,7 +179,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 position
         {
             get { return _parent == null ? localPosition : _parent.position + _parent.rotation * localPosition; }
@@ -250,7 +248,6 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { foreach (var c in Engine.routines.Where(r => r.owner == this)) c.done = true; }
     }
 
     public class YieldInstruction { }
@@ -273,8 +270,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         internal int frame = Time.frameCount;
         internal Action finish;
     }
@@ -336,7 +331,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime, unscaledDeltaTime, fixedTime, fixedDeltaTime = .02f, timeScale = 1, realtimeSinceStartup;
+        public static float time, deltaTime, unscaledTime, unscaledDeltaTime, fixedTime, fixedDeltaTime = .02f, timeScale = 1;
         public static int frameCount;
     }
 
@@ -356,25 +351,24 @@ namespace UnityEngine
         public static int width = 720, height = 1280;
     }
 
-    /// <summary>Pointer and axes as the start program or a test sets them; a press lasts one
-    /// frame as "down", a release one frame as "up".</summary>
+    /// <summary>Pointer and axes as the start program or a test sets them; a press is "down" for
+    /// one frame and held until its release.</summary>
     public static class Input
     {
         public static Vector3 mousePosition;
-        static bool held, down, up;
+        static bool held, down;
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static readonly Queue<Action> script = new Queue<Action>();
 
         public static bool GetMouseButtonDown(int button) => down;
         public static bool GetMouseButton(int button) => held;
-        public static bool GetMouseButtonUp(int button) => up;
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 
         public static void SetAxis(string name, float value) => axes[name] = value;
         public static void Tap(float x, float y)
         {
             script.Enqueue(() => { mousePosition = new Vector3(x, y); down = held = true; });
-            script.Enqueue(() => { held = false; up = true; });
+            script.Enqueue(() => held = false);
         }
         /// <summary>A swipe from the screen centre, spread over ten frames.</summary>
         public static void Drag(float dx, float dy)
@@ -382,14 +376,14 @@ namespace UnityEngine
             script.Enqueue(() => { mousePosition = new Vector3(Screen.width / 2, Screen.height / 2); down = held = true; });
             for (var i = 0; i < 10; i++)
                 script.Enqueue(() => mousePosition += new Vector3(dx / 10, dy / 10));
-            script.Enqueue(() => { held = false; up = true; });
+            script.Enqueue(() => held = false);
         }
         internal static void NextFrame()
         {
-            down = up = false;
+            down = false;
             if (script.Count > 0) script.Dequeue()();
         }
-        internal static void Clear() { script.Clear(); axes.Clear(); held = down = up = false; }
+        internal static void Clear() { script.Clear(); axes.Clear(); held = down = false; }
     }
 
     public static class Resources

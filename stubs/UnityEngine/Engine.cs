@@ -52,7 +52,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
-            Time.realtimeSinceStartup += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.NextFrame();
@@ -167,7 +166,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex => data?.index ?? -1;
         public string name => data?.name;
         public bool isLoaded => data != null && SceneManager.loaded.Contains(data);
-        public bool IsValid() => data != null;
         public override string ToString() => name;
     }
 

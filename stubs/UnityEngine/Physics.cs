@@ -107,7 +107,7 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool useGravity = true, isKinematic;
+        public bool useGravity = true;
         public Vector3 velocity;
     }
 

@@ -26,7 +26,6 @@ namespace UnityEngine.Events
         protected void Add(Delegate d) => listeners.Add(d);
         protected void Remove(Delegate d) => listeners.Remove(d);
         protected void Call(params object[] args) { foreach (var d in listeners.ToArray()) d.DynamicInvoke(args); }
-        public void RemoveAllListeners() => listeners.Clear();
     }
     public class UnityEvent : UnityEventBase
     {

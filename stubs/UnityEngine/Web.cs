@@ -14,8 +14,7 @@ namespace UnityEngine
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash128, uint crc = 0) => null;
         public bool isDone => true;
         public float progress => 1;
-        public float uploadProgress => 1;
-        public string error, text, url;
+        public string error, text;
         public byte[] bytes;
         public Dictionary<string, string> responseHeaders = new Dictionary<string, string>();
         public AssetBundle assetBundle;
