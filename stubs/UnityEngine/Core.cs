@@ -84,8 +84,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
-        public SceneManagement.Scene scene => new SceneManagement.Scene { data = transform.root.gameObject.sceneData };
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public GameObject(string name = "New Game Object", params Type[] components)

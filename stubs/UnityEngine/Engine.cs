@@ -143,7 +143,9 @@ namespace UnityEngine
             }
             foreach (var x in scripts) x.destroyed = true;
             tree.ForEach(x => x.destroyed = true);
+            loading++;
             if (g != null) g.transform.SetParent(null, false);
+            loading--;
             c?.gameObject.components.Remove(c);
             o.destroyed = true;
         }
@@ -166,7 +168,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex => data?.index ?? -1;
         public string name => data?.name;
         public bool isLoaded => data != null && SceneManager.loaded.Contains(data);
-        public override string ToString() => name;
     }
 
     /// <summary>Scenes by build index and name, built by the builders that the start program

@@ -68,7 +68,6 @@ namespace UnityEngine
     {
         public float radius = .5f, height = 2;
         public Vector3 center;
-        public bool isGrounded { get; private set; }
         internal override Bounds Box => new Bounds { center = transform.position + center, size = new Vector3(radius * 2, height, radius * 2) };
 
         public CollisionFlags Move(Vector3 motion)
@@ -95,7 +94,6 @@ namespace UnityEngine
                 p[i] += d;
                 transform.position = p;
             }
-            isGrounded = (flags & CollisionFlags.Below) != 0;
             foreach (var c in others.Where(c => c.isTrigger && !inside.Contains(c) && c.Overlaps(Box)).ToList())
             {
                 foreach (var m in c.GetComponents<MonoBehaviour>()) Engine.Send(m, "OnTriggerEnter", this);
