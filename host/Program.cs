@@ -50,6 +50,7 @@ public static class Program
     {
         var active = SceneManager.GetActiveScene().name;
         Console.WriteLine("Scenes: " + string.Join(", ", SceneManager.GetAllScenes().Select(s => s.name == active ? "*" + s.name : s.name)));
+        Console.WriteLine("  Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Selectable>().Select(b => b.name)));
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>())
             Console.WriteLine("  " + t.name + ": " + t.text);
         foreach (var a in UnityEngine.Object.FindObjectsOfType<Animator>().Where(a => a.parameters.Count > 0))
