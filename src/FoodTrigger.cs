@@ -4,8 +4,7 @@ using UniRx;
 using Tools;
 
 /// <summary>
-/// Every instance subscribes to the global click stream, and the subscription is never disposed, so
-/// it outlives this object.
+/// Every instance subscribes to the global click stream until this object is destroyed.
 /// </summary>
 public class FoodTrigger : MonoBehaviour
 {
@@ -29,7 +28,8 @@ public class FoodTrigger : MonoBehaviour
                                              AudioManager.Instance.Play("Knife");
                                              Destroy(gameObject);
                                          }
-                                     });
+                                     })
+                                     .AddTo(this);
     }
 
     private void OnDestroy()

@@ -79,7 +79,7 @@ public class Player : MonoBehaviour
 				var vec = transform.forward * vertical + transform.right * horizontal;
 				return vec;
 			});
-		_joystickInput.Subscribe();
+		_joystickInput.Subscribe().AddTo(this);
 		_joystickInput
 			.Where(_ => isBasicControlsEnabled.Value)
 			.Subscribe(v =>

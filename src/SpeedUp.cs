@@ -32,10 +32,12 @@ public class SpeedUp : PowerUp
                     if (mult == 0f) { return; }
                     p.Velocity /= mult;
                     _activeSlow = null;
+                    _cooldown = null;
                 }
             );
 
         _activeSlow = disp;
+        _cooldown = disp;
         return disp;
     }
 }

@@ -166,6 +166,9 @@ public class JobTests
         Engine.Run(3);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<FoodTrigger>());
         Assert.DoesNotContain(Engine.objects, g => g.name == "Half(Clone)");
+        var before = Log.ToString().Length;
+        Tap(Player.Instance.transform.position + Vector3.forward, Player.IdleCamera);
+        Assert.DoesNotContain("MissingReferenceException", Log.ToString().Substring(before));
     }
 
     [Fact]

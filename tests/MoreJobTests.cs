@@ -156,6 +156,10 @@ public class MoreJobTests
         b.GetComponent<Rigidbody>().velocity = new Vector3(-1, 0, 0);
         Assert.True(a.GetComponent<Rigidbody>().IsClosing(b.GetComponent<Rigidbody>()));
         Assert.Equal(new Vector3(1, 0, 0), a.transform.DirectionTo(b.transform));
+        b.transform.rotation = Quaternion.Euler(0, 90, 0);
+        b.GetComponent<Rigidbody>().velocity = b.transform.forward;
+        b.GetComponent<Rigidbody>().Turn(Quaternion.Euler(90, 0, 0));
+        Assert.Equal(b.GetComponent<Rigidbody>().velocity, b.transform.forward);
         var m = new Matrix4x4 { m00 = 2 };
         using (new Vector3Extensions.Vector3Setup(m))
         {

@@ -28,7 +28,7 @@ namespace Tools
         public static void Turn(this Rigidbody rb, Quaternion q)
         {
             rb.velocity = q * rb.velocity;
-            rb.transform.rotation *= q;
+            rb.transform.rotation = q * rb.transform.rotation;
         }
     }
 }

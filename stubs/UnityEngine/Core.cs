@@ -148,10 +148,12 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => Object.FindObjectOfType<T>();
     }
 
+    public class MissingReferenceException : Exception { public MissingReferenceException(string m) : base(m) { } }
+
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
+        public Transform transform => destroyed ? throw new MissingReferenceException(GetType().Name + " has been destroyed") : gameObject.transform;
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
