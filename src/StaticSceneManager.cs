@@ -136,7 +136,7 @@ public static class StaticSceneManager {
         /// <summary>
         /// Null unless exactly one scene above index 2 is loaded.
         /// </summary>
-        public static Scene? Current => Enumerable.Where(SceneManager.GetAllScenes(), s => s.buildIndex > 2).ToArray().Length == 1 ? 
+        public static Scene? Current => SceneManager.GetAllScenes().Where(s => s.buildIndex > 2).ToArray().Length == 1 ? 
                                             SceneManager.GetAllScenes().Where(s => s.buildIndex > 2).ToArray()[0] : default(Scene?);
 
         public static void StartMiniGame(int i) {

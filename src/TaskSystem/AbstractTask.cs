@@ -25,14 +25,14 @@ namespace TaskSystem
 		//---------------------------------------------------------------------
 		public virtual void OnCompletion()
 		{
-			// Level number is build index minus 2; build index 5 logs "Win Level 3".
-			App42Analytics.App42Display.Instance.pSetEventStr ("Win Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
+			// The level number is the mini-game index: build index 5 logs "Win Level 3".
+			App42Analytics.App42Display.Instance.pSetEventStr ("Win Level " + StaticSceneManager.MiniGames.Current.Value.GetMiniGameIdx());
 			SaveGame.SaveProfileManager.Money.Value += 100;
 			ui.ShowResult(true);
 		}
 		public virtual void OnFailure()
 		{
-			App42Analytics.App42Display.Instance.pSetEventStr ("Lose Level " + (StaticSceneManager.MiniGames.Current.Value.buildIndex - 2));
+			App42Analytics.App42Display.Instance.pSetEventStr ("Lose Level " + StaticSceneManager.MiniGames.Current.Value.GetMiniGameIdx());
 			ui.ShowResult(false);
 		}
 
