@@ -20,17 +20,17 @@ public static class EssentialExtensions
     /// </summary>
     public static T InstantiateMe<T>(this T original, Vector3 position, Quaternion rotation) where T : UnityEngine.Object
     {
-        return Object.Instantiate(original, position, rotation) as T;
+        return Object.Instantiate(original, position, rotation);
     }
 
     public static T InstantiateMe<T>(this T original, Vector3 position, Quaternion rotation, Transform parent) where T : UnityEngine.Object
     {
-        return Object.Instantiate(original, position, rotation, parent) as T;
+        return Object.Instantiate(original, position, rotation, parent);
     }
 
     public static T InstantiateMe<T>(this T original, Transform parent, bool worldPositionStays) where T : UnityEngine.Object
     {
-        return Object.Instantiate(original, parent, worldPositionStays) as T;
+        return Object.Instantiate(original, parent, worldPositionStays);
     }
 
     /// <summary>

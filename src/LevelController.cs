@@ -105,8 +105,8 @@ public class LevelController : MonoBehaviour
                     SaveGame.SaveProfileManager.Record.Value = timer;
                 var rec = SaveGame.SaveProfileManager.Record.Value;
                 // Minutes and unpadded seconds: 75 s shows "1:15", 65 s shows "1:5".
-                RecordText.text = ((int)rec / 60).ToString() + ":" + ((int)rec % 60).ToString();
-                TimeText.text = ((int)timer / 60).ToString() + ":" + ((int)timer % 60).ToString();
+                RecordText.text = (rec / 60).ToString() + ":" + (rec % 60).ToString();
+                TimeText.text = (timer / 60).ToString() + ":" + (timer % 60).ToString();
             })
             .AddTo(this);
 
