@@ -70,7 +70,7 @@ public class LevelController : MonoBehaviour
 
         RaycastHit hitInfo;
         // Ground point under the screen centre. If the ray misses, levelCenter stays at zero.
-        if (Vector3Extensions.RaycastFromScreen(new Vector3(Screen.width / 2, Screen.height / 2), mainCam, out hitInfo))
+        if (new Vector3(Screen.width / 2, Screen.height / 2).RaycastFromScreen(mainCam, out hitInfo))
             levelCenter = hitInfo.point;
 
         int i = -1;
@@ -79,7 +79,7 @@ public class LevelController : MonoBehaviour
             i++;
             // Only the Ground layer counts, up to 500 units. A point that misses leaves its camera
             // in place and sets no constraint.
-            if (!Vector3Extensions.RaycastFromScreen(v, mainCam, out hitInfo, 500, 1 << LayerMask.NameToLayer("Ground")))
+            if (!v.RaycastFromScreen(mainCam, out hitInfo, 500, 1 << LayerMask.NameToLayer("Ground")))
                 continue;
 
             // Moves the camera by twice the centre-to-edge offset. An edge point 10 units right of
