@@ -76,8 +76,7 @@ public class Player : MonoBehaviour
 
 				// Movement is relative to facing. Full diagonal input gives length up to about
 				// 1.41.
-				var vec = transform.forward * vertical + transform.right * horizontal;
-				return vec;
+				return transform.forward * vertical + transform.right * horizontal;
 			});
 		_joystickInput.Subscribe().AddTo(this);
 		_joystickInput
@@ -109,13 +108,12 @@ public class Player : MonoBehaviour
 				.Select(hit => hit ? hitRes.collider : null)
 				.Where(x =>
 		{
-			var res = x;
 			// Misses hide the button and are filtered out, so Target keeps the last object hit.
-			if (!res)
+			if (!x)
 			{
 				UIManager.InteractionButton.SetActive(false);
 			}
-			return res;
+			return x;
 		}).Select(c =>
 		 {
 			 // Null when the collider has no IGameInteraction.

@@ -16,15 +16,14 @@ public class SpeedUp : PowerUp
         if (_cooldown != null)
             return Observable.Timer(TimeSpan.Zero).Subscribe();
 
-        // Values are copied so the restore divides by the same factor, e.g. 0.5 halves speed, then
-        // the 5 s timer doubles it back.
+        // The multiplier is copied so the restore divides by the same factor, e.g. 0.5 halves
+        // speed, then the 5 s timer doubles it back.
         var mult = speedMultiplyer;
-        var dur = period;
 
         var p = Player.Instance;
         Player.Instance.Velocity *= speedMultiplyer;
         AudioManager.Instance.Play("ManHurt");
-        var disp = Observable.Timer(TimeSpan.FromSeconds(dur))
+        var disp = Observable.Timer(TimeSpan.FromSeconds(period))
             .Subscribe(
                 _ =>
                 {

@@ -9,8 +9,6 @@ public class TouchTrigger : PowerUp
     public int value;
     protected override IDisposable GetEffect(Collider other)
     {
-        var player = Player.Instance;
-
         if (_isTarget)
         {
             // Deferred via a zero timer, so deactivation happens outside the trigger callback.
