@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-public class MoreJobTests
+public class ScriptTests
 {
     [Fact]
     public void PauseStopsTimeAndTheBoundaryLoses()

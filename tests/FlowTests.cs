@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-public class JobTests
+public class FlowTests
 {
     [Theory]
     [InlineData(0, "Menu,StaticScene", "Menu")]
