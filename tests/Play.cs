@@ -20,6 +20,7 @@ static class Play
         PlayerPrefs.SetInt("SkinData", 1);
         SaveProfileManager.LoadTrigger();
         SaveProfileManager.Money.Value = money;
+        SaveProfileManager.skin.Number = 0;
         Scenes.Register();
         Console.SetOut(Log = new StringWriter());
         Engine.Start(scene);
